@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
+using ChartboostSDK;
 public class GameplayScript : MonoBehaviour
 {
 	public GameObject RacingControls;
@@ -315,5 +316,9 @@ public class GameplayScript : MonoBehaviour
 		cc++;
 		PlayerPrefs.SetInt ("AdCallNo", cc);
 		pausedialouge.SetActive (true);
+	}
+
+	void ShowChartboostAd(){
+		Chartboost.showInterstitial (CBLocation.Default);
 	}
 }
