@@ -25,7 +25,7 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T> () where T : Object {
-			return Host.Active ().SelectMany (go => go.components).OfType<T> ().FirstOrDefault ();
+			return Host.Components<T> ().FirstOrDefault ();
 		}
 	}
 
@@ -301,12 +301,12 @@ namespace UnityEngine {
 			StartScripts ();
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.fixedTime += Time.deltaTime;
-			foreach (Rigidbody body in Active ().SelectMany (go => go.components).OfType<Rigidbody> ()) {
+			foreach (Rigidbody body in Components<Rigidbody> ()) {
 				if (!body.isKinematic) {
 					body.transform.position += body.velocity * Time.deltaTime;
 				}
 			}
-			foreach (MonoBehaviour script in Scripts ()) {
+			foreach (MonoBehaviour script in Components<MonoBehaviour> ()) {
 				if (script.started && script.enabled && script.gameObject.activeInHierarchy) {
 					script.Call ("Update");
 				}
@@ -339,7 +339,7 @@ namespace UnityEngine {
 		}
 
 		static void StartScripts () {
-			foreach (MonoBehaviour script in Scripts ()) {
+			foreach (MonoBehaviour script in Components<MonoBehaviour> ()) {
 				if (!script.started && script.enabled && script.gameObject.activeInHierarchy) {
 					script.started = true;
 					script.Call ("Start");
@@ -348,7 +348,8 @@ namespace UnityEngine {
 		}
 
 		internal static GameObject[] Active () => objects.Where (go => go.activeInHierarchy).ToArray ();
-		static MonoBehaviour[] Scripts () => Active ().SelectMany (go => go.components).OfType<MonoBehaviour> ().ToArray ();
+		// The components of type T on objects active in the hierarchy.
+		internal static T[] Components<T> () => Active ().SelectMany (go => go.components).OfType<T> ().ToArray ();
 
 		internal static void Remove (GameObject go) {
 			if (go.destroyed) {
