@@ -9,7 +9,7 @@ public class CollisionDetectionByEnemy : MonoBehaviour {
 	public Image healthbar;
 	bool collisiondetection;
 	public float minimumthreshold;
-	bool isTriggerAlready;
+	public bool isTriggerAlready;
 	bool isOver;
 	// Use this for initialization
 	void Awake(){
@@ -26,7 +26,7 @@ public class CollisionDetectionByEnemy : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		print (other.gameObject.name);
 	
-		// The flag stops one fall from counting this car more than once.
+		// The flag, also set when the player rams this car to zero, counts it only once.
 		if(other.gameObject.name=="CrashPlane" && !isTriggerAlready){
 			isTriggerAlready = true;
 			transform.FindChild("Particles").gameObject.SetActive(true);

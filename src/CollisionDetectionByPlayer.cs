@@ -14,7 +14,6 @@ public class CollisionDetectionByPlayer : MonoBehaviour {
 
 	public static bool isReversing;
 	AudioSource ad;
-	bool isOver;
 
 	// Use this for initialization
 	void Awake(){
@@ -76,22 +75,16 @@ public class CollisionDetectionByPlayer : MonoBehaviour {
 	
 	void CheckHealthStatus (GameObject enemy, float health) {
 		if(health <=0) {
-			if(!isOver){
-				isOver=true;
+			// The opponent's own flag counts each car once, whether it is rammed to zero or falls.
+			if(!enemy.GetComponent <CollisionDetectionByEnemy>().isTriggerAlready){
+				enemy.GetComponent <CollisionDetectionByEnemy>().isTriggerAlready=true;
 			enemy.transform.FindChild("Particles").gameObject.SetActive(true);
 				checkGameStatus ();
 
 			// The car is removed 3 seconds later so its particles can show.
 			Destroy(enemy,3f);
-
-			// isOver is cleared after 2 seconds so the next destroyed car is counted.
-			Invoke ("activescenerioactive",2f);
 			}
 		}
-	}
-
-	void activescenerioactive(){
-		isOver = false;
 	}
 
 	void checkGameStatus(){

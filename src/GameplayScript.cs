@@ -265,12 +265,15 @@ public class GameplayScript : MonoBehaviour
 		userCash = userCash + (500*currentLevel);
 		RewardText.text=(500*currentLevel)+"";
 		PlayerPrefs.SetInt ("UserCash", userCash);
-		// Progress moves forward only when the newest unlocked level is beaten, not on replays.
+		// Levels unlock only when the newest unlocked level is beaten, not on replays; either way the
+		// current level moves on to the next, which the complete dialog's Next loads.
 		if (currentLevel == totalLevels) {
 			totalLevels++;
 			currentLevel++;
 			PlayerPrefs.SetInt ("totalLevels", totalLevels);
 			PlayerPrefs.SetInt ("CurrentLevel", currentLevel);
+		} else {
+			PlayerPrefs.SetInt ("CurrentLevel", currentLevel + 1);
 		}
 		HideGameButtons ();
 		GameCompleteDialog.SetActive (true);
@@ -301,8 +304,8 @@ public class GameplayScript : MonoBehaviour
 	public void pausebuttonclicked(){
 		Time.timeScale = 0;
 		int cc = PlayerPrefs.GetInt ("AdCallNo",0);
-		// An even saved counter shows a Unity ad and an odd one schedules the other network, so
-		// they alternate across pauses.
+		// An even saved counter shows a Unity ad and an odd one the other network, so they
+		// alternate across pauses.
 		if(cc%2==0){
 			print ("Call to unity ad");
 			if(Advertisement.IsReady()){
@@ -311,7 +314,7 @@ public class GameplayScript : MonoBehaviour
 		}
 		else{
 			print ("Call to chartboost ad");
-			Invoke ("ShowChartboostAd",1f);
+			ShowChartboostAd ();
 		}
 		cc++;
 		PlayerPrefs.SetInt ("AdCallNo", cc);

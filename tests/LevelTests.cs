@@ -70,7 +70,7 @@ public class LevelTests {
 
 	[Fact]
 	public void RammingAnOpponentDrainsItsBarDropsItsPartsAndDestroysIt () {
-		Race (level: 2);
+		Race (level: 5);
 		Hit ("opponent1", 1);
 		Assert.Equal (0.85f, Health ("opponent1"), 3);
 		AudioSource sound = Find ("opponent1").GetComponent<AudioSource> ();
@@ -86,7 +86,13 @@ public class LevelTests {
 		Hit ("opponent1", 1);
 		Assert.True (Find ("opponent1").transform.FindChild ("Particles").gameObject.activeSelf);
 		Assert.Equal (1, Gameplay.EnemyCarsDestroyed);
-		Play ("wait 2.9");
+		// A second car destroyed at once counts too; the dead car hit again before its removal does not.
+		Hit ("opponent2", 7);
+		Assert.Equal (2, Gameplay.EnemyCarsDestroyed);
+		Play ("wait 2.5");
+		Hit ("opponent1", 1);
+		Assert.Equal (2, Gameplay.EnemyCarsDestroyed);
+		Play ("wait 0.4");
 		Assert.NotNull (Find ("opponent1"));
 		Play ("wait 0.2");
 		Assert.Null (Find ("opponent1"));
@@ -98,6 +104,10 @@ public class LevelTests {
 		Play ("fall opponent1", "fall opponent1");
 		Assert.Equal (1, Gameplay.EnemyCarsDestroyed);
 		Assert.True (Find ("opponent1").transform.FindChild ("Particles").gameObject.activeSelf);
+		// A car already rammed to zero is not counted again when it falls.
+		Hit ("opponent2", 7);
+		Play ("fall opponent2");
+		Assert.Equal (2, Gameplay.EnemyCarsDestroyed);
 	}
 
 	[Fact]
@@ -148,7 +158,8 @@ public class LevelTests {
 		Assert.Equal ("1000", Level.Reward.text);
 		Assert.Equal (1000, PlayerPrefs.GetInt ("UserCash"));
 		Assert.Equal (5, PlayerPrefs.GetInt ("totalLevels"));
-		Assert.Equal (2, PlayerPrefs.GetInt ("CurrentLevel"));
+		Play ("click next");
+		Assert.Equal ("Level3", Application.loadedLevelName);
 	}
 
 	[Fact]
