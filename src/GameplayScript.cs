@@ -314,14 +314,10 @@ public class GameplayScript : MonoBehaviour
 		}
 		else{
 			print ("Call to chartboost ad");
-			ShowChartboostAd ();
+			Chartboost.showInterstitial (CBLocation.Default);
 		}
 		cc++;
 		PlayerPrefs.SetInt ("AdCallNo", cc);
 		pausedialouge.SetActive (true);
-	}
-
-	void ShowChartboostAd(){
-		Chartboost.showInterstitial (CBLocation.Default);
 	}
 }

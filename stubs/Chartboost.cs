@@ -1,5 +1,5 @@
 // Stand-in for the Chartboost SDK, an ad service that is not rebuilt here: the one interstitial call
-// that GameplayScript.ShowChartboostAd makes. It prints one line.
+// that GameplayScript.pausebuttonclicked makes. It prints one line.
 namespace ChartboostSDK {
 	public class CBLocation {
 		public static readonly CBLocation Default = new CBLocation ();
