@@ -13,7 +13,7 @@ public class CollisionDetectionByPlayer : MonoBehaviour {
 	public static	bool isAdsPanelCalled;
 
 	public static bool isReversing;
-	AudioSource ad;
+	AudioSource hitSound;
 
 	// Use this for initialization
 	void Awake(){
@@ -50,11 +50,11 @@ public class CollisionDetectionByPlayer : MonoBehaviour {
 			other.transform.GetComponent <CollisionDetectionByEnemy>().healthbar.fillAmount = other.transform.GetComponent <CollisionDetectionByEnemy>().healthbar.fillAmount - 0.15f;
 
 			// One AudioSource is added to the first opponent hit and reused for later hit sounds.
-			if(ad==null){
-				ad=other.gameObject.AddComponent <AudioSource>();
-				ad.PlayOneShot(FindObjectOfType <HitSoundManage> ().playRandomSounds());
+			if(hitSound==null){
+				hitSound=other.gameObject.AddComponent <AudioSource>();
+				hitSound.PlayOneShot(FindObjectOfType <HitSoundManage> ().playRandomSounds());
 			}else{
-				ad.PlayOneShot(FindObjectOfType <HitSoundManage> ().playRandomSounds());
+				hitSound.PlayOneShot(FindObjectOfType <HitSoundManage> ().playRandomSounds());
 			}
 			CheckHealthStatus(other.gameObject,other.transform.GetComponent <CollisionDetectionByEnemy>().healthbar.fillAmount);
 			if(other.collider.tag=="hitcollide"){
