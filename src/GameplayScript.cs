@@ -303,10 +303,10 @@ public class GameplayScript : MonoBehaviour
 	
 	public void pausebuttonclicked(){
 		Time.timeScale = 0;
-		int cc = PlayerPrefs.GetInt ("AdCallNo",0);
+		int adCallNo = PlayerPrefs.GetInt ("AdCallNo",0);
 		// An even saved counter shows a Unity ad and an odd one the other network, so they
 		// alternate across pauses.
-		if(cc%2==0){
+		if(adCallNo%2==0){
 			print ("Call to unity ad");
 			if(Advertisement.IsReady()){
 				Advertisement.Show();
@@ -316,8 +316,8 @@ public class GameplayScript : MonoBehaviour
 			print ("Call to chartboost ad");
 			Chartboost.showInterstitial (CBLocation.Default);
 		}
-		cc++;
-		PlayerPrefs.SetInt ("AdCallNo", cc);
+		adCallNo++;
+		PlayerPrefs.SetInt ("AdCallNo", adCallNo);
 		pausedialouge.SetActive (true);
 	}
 }
