@@ -233,7 +233,7 @@ public class GameplayScript : MonoBehaviour
 	
 	void Update ()
 	{
-		// Stores fixed time every frame so the result screen can read the elapsed time.
+		// Stores fixed time every frame as the Time setting.
 		PlayerPrefs.SetFloat ("Time", Time.fixedTime);
 	}
 	
@@ -257,7 +257,6 @@ public class GameplayScript : MonoBehaviour
 	{
 		waitImageStatus (false);
 		Time.timeScale = 0;
-		int currentMode = PlayerPrefs.GetInt ("SelectedMode");
 		int totalLevels = PlayerPrefs.GetInt ("totalLevels", 1);
 		int currentLevel = PlayerPrefs.GetInt ("CurrentLevel", 1);
 		int userCash= PlayerPrefs.GetInt ("UserCash");
@@ -284,8 +283,6 @@ public class GameplayScript : MonoBehaviour
 		
 		GameObject.Find ("GPSound").GetComponent <AudioSource> ().Stop ();
 		GameObject.Find ("LevelCompleteSound").GetComponent <AudioSource> ().Play ();
-		
-		float ElapsedTime = PlayerPrefs.GetFloat ("Time");
 		
 	}
 	
