@@ -52,9 +52,9 @@ public class CollisionDetectionByPlayer : MonoBehaviour {
 			// One AudioSource is added to the first opponent hit and reused for later hit sounds.
 			if(hitSound==null){
 				hitSound=other.gameObject.AddComponent <AudioSource>();
-				hitSound.PlayOneShot(FindObjectOfType <HitSoundManage> ().playRandomSounds());
+				hitSound.PlayOneShot(FindObjectOfType <HitSoundManage> ().RandomHitSound());
 			}else{
-				hitSound.PlayOneShot(FindObjectOfType <HitSoundManage> ().playRandomSounds());
+				hitSound.PlayOneShot(FindObjectOfType <HitSoundManage> ().RandomHitSound());
 			}
 			CheckHealthStatus(other.gameObject,other.transform.GetComponent <CollisionDetectionByEnemy>().healthbar.fillAmount);
 			if(other.collider.tag=="hitcollide"){

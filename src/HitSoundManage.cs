@@ -11,10 +11,9 @@ public class HitSoundManage : MonoBehaviour {
 	void Update () {
 	
 	}
-	public AudioClip playRandomSounds(){
+	public AudioClip RandomHitSound(){
 		// The int overload excludes the upper bound, so any clip can be chosen; an empty array
 		// throws.
-		AudioClip clip = hitsounds[Random.Range (0,hitsounds.Length)];
-		return clip;
+		return hitsounds[Random.Range (0,hitsounds.Length)];
 	}
 }
