@@ -63,7 +63,7 @@ public class CollisionDetectionByEnemy : MonoBehaviour {
 		}
 	
 	}
-	void CheckHealthStatus (GameObject enemy, float health) {
+	void CheckHealthStatus (GameObject player, float health) {
 		if(health <=0) {
 			if(!isOver){
 				isOver=true;
