@@ -21,7 +21,7 @@ public class RewindUnit : MonoBehaviour {
         _rewManager.GetComponent<RewindManager>().RewUnits.Add(gameObject); //Add this GameObject with RewindUnit component in list of all Rew.Units
         // InitObj reads the manager cached just above, so it must run after that assignment.
         InitObj();
-        StartCoroutine(Yield());
+        StartCoroutine(Record());
     }
  
     //Init Object
@@ -157,7 +157,7 @@ public class RewindUnit : MonoBehaviour {
         }
     }
 	// Simple Shiftin operation to store and store all obj activity
-    private IEnumerator Yield() {
+    private IEnumerator Record() {
         while (true) {
             //If rewind do not started then we will record transform normally
             if (!RewindManager.RewindStarted && RewindManager.Enabled && !RewindManager.Freezed) {
