@@ -268,12 +268,9 @@ public class GameplayScript : MonoBehaviour
 		// current level moves on to the next, which the complete dialog's Next loads.
 		if (currentLevel == totalLevels) {
 			totalLevels++;
-			currentLevel++;
 			PlayerPrefs.SetInt ("totalLevels", totalLevels);
-			PlayerPrefs.SetInt ("CurrentLevel", currentLevel);
-		} else {
-			PlayerPrefs.SetInt ("CurrentLevel", currentLevel + 1);
 		}
+		PlayerPrefs.SetInt ("CurrentLevel", currentLevel + 1);
 		HideGameButtons ();
 		GameCompleteDialog.SetActive (true);
 		Time.timeScale = 0;
